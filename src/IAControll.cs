@@ -107,7 +107,7 @@ public class IAControll : MonoBehaviour
         float dist = 1000;
         float temp;
         int temp2=0;
-        if (_game.estado!=GameControll.GameState.PreRunning)
+        if (_game.estado!=GameControll.GameState.Start)
         {
             for (int i = 0; i < stayRiot.Length; i++)
             {
@@ -167,7 +167,7 @@ public class IAControll : MonoBehaviour
     
     void Update()
     {
-        if (_game.estado == GameControll.GameState.Running || _game.estado == GameControll.GameState.PreRunning)
+        if (_game.estado == GameControll.GameState.Running || _game.estado == GameControll.GameState.Start)
         {
             if (GameObject.FindGameObjectsWithTag(tagStay).Length > 0)
             {

@@ -33,7 +33,7 @@ public class MainUI : MonoBehaviour
     {
         estado = GameObject.Find("GameController").GetComponent<GameControll>().estado;
 
-        if (estado==GameControll.GameState.PreRunning)
+        if (estado==GameControll.GameState.Start)
         {
 
             if (_animation != null && !_animation.isActiveAndEnabled && !preexit)

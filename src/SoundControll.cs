@@ -51,7 +51,7 @@ public class SoundControll : MonoBehaviour {
 		{
 			MuteAllSounds ();
 		}
-		if (_game.estado == GameControll.GameState.MainMenu)
+		if (_game.estado == GameControll.GameState.Main)
 		{
 			_mainAudio.Pause();
 		}

@@ -31,7 +31,7 @@ public class TutorialUI : MonoBehaviour {
 					{
 					lessons[i].transform.Find("Message").GetComponent<Text>().text = "Use Arrows to move.\n and use the Mouse to point.\n Hit with MouseButton1";
 					}
-					else if (game.tipoControll == GameControll.ControllType.Teclado)
+					else if (game.tipoControll == GameControll.ControllType.KeyBoard)
 					{
 					lessons[i].transform.Find("Message").GetComponent<Text>().text = "Use Arrows to move and Space to Hit";
 					}
@@ -50,7 +50,7 @@ public class TutorialUI : MonoBehaviour {
 					{
 					lessons[i].transform.Find("Message").GetComponent<Text>().text = "Press Space or MouseButton2 to use a smoke grenade and scare protesters away!";
 					}
-					else if (game.tipoControll == GameControll.ControllType.Teclado)
+					else if (game.tipoControll == GameControll.ControllType.KeyBoard)
 					{
 					lessons[i].transform.Find("Message").GetComponent<Text>().text = "Press Space to use a smoke grenade and scare protesters away!";
 					}
@@ -69,7 +69,7 @@ public class TutorialUI : MonoBehaviour {
 					{
 					lessons[i].transform.Find("Message").GetComponent<Text>().text = "Press Space or MouseButton2 to shot plastic bullets and calm the protesters.";
 					}
-					else if (game.tipoControll == GameControll.ControllType.Teclado)
+					else if (game.tipoControll == GameControll.ControllType.KeyBoard)
 					{
 					lessons[i].transform.Find("Message").GetComponent<Text>().text = "Press Space to shot plastic bullets and calm the protesters.";
 					}
