@@ -532,6 +532,7 @@ public class GameControll : MonoBehaviour {
 										lastkonumRiot=konumRiot;
 										finishTime=time;		
 										estado=GameState.Ended;	
+										RevisarPuntuacion();
 										Cursor.visible=true; 
 										Time.timeScale = 0f;
 									}

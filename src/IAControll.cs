@@ -236,7 +236,7 @@ public class IAControll : MonoBehaviour
             {
                 agent.Resume();
                 // The destination is flattened to y = 0.
-                agent.SetDestination(new Vector3(_exit.transform.localPosition.x,0, _exit.transform.position.z));
+                agent.SetDestination(new Vector3(_exit.transform.position.x,0, _exit.transform.position.z));
             }
             distanceToExit = (this.transform.position - _exit.transform.position).magnitude;
             // distanceToStay is refreshed only when there is no finish target.

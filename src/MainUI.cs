@@ -46,7 +46,7 @@ public class MainUI : MonoBehaviour
                 // still showing.
                 if (GameObject.Find("MainLogo") && GameObject.Find("MainLogo").GetComponent<Animation>() && !GameObject.Find("MainLogo").GetComponent<Animation>().isActiveAndEnabled && preexit)
                 {
-                    GameObject.Find("Press").SetActive(true);
+                    press.SetActive(true);
                 }
             }
 
@@ -178,6 +178,15 @@ public class MainUI : MonoBehaviour
         }
     }
     public bool controllClick;
+
+    /// <summary>
+    /// For the config panel's buttons: stores the control scheme ("Keyboard", "Mix", "Mobile" or
+    /// "Joysticks") that GameControll.returnControll reads.
+    /// </summary>
+    public void setControll(string controll)
+    {
+        PlayerPrefs.SetString("Controll", controll);
+    }
 
     public void ExitGame()
     {

@@ -12,4 +12,10 @@ public class PlayerControl : MonoBehaviour {
 	public bool _goal;
 	public string bonus;
 
+	void OnTriggerEnter(Collider other) {
+
+		if (other.transform.tag == "Finish") _goal = true;
+		if (other.transform.tag == "Bonus") bonus = other.transform.name;
+	}
+
 }
