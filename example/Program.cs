@@ -39,6 +39,9 @@ if (GameObject.Find ("BotonNext")) {
 	game.NextLevel ();
 	Frames (2);
 	Mostrar ("Next level");
+	Escena.Jugar ();
+	Engine.Frame ();
+	Mostrar ("Next level, playing");
 }
 
 static void Frames (int n) {

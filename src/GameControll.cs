@@ -770,7 +770,6 @@ public class GameControll : MonoBehaviour {
 
 				public void setRunning(){
 						
-						MainUI _BotonStart = GameObject.Find ("CanvasMainUI").transform.GetComponent<MainUI> ();
 						
 						for (int i = 0; i < _BotonStart.botones.Length; i++) {
 								

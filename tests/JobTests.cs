@@ -165,6 +165,10 @@ public class JobTests : Play {
 		Assert.Equal ((State.Running, "Escenario1"), (game.estado, game.nivelAct));
 		Assert.True (Shown ("Play"));
 		Assert.False (Shown ("Press"));
+		Escena.Jugar ();
+		Frames (1);
+		Assert.Equal (State.Running, game.estado);
+		Assert.False (Shown ("Play"));
 		game.resetLevel ();
 		Frames (2);
 		Assert.Equal ((State.Running, "Escenario1"), (game.estado, game.nivelAct));
