@@ -59,14 +59,14 @@ namespace UnityEngine
 			Time.time += Time.deltaTime;
 			List<MonoBehaviour> live = objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<MonoBehaviour>().ToList();
 			foreach (MonoBehaviour b in live)
-				if (!b.started && b.isActiveAndEnabled) { b.started = true; b.Call("Start"); }
+				if (!b.started && b.isActiveAndEnabled) { b.started = true; Run(() => b.Call("Start")); }
 			foreach (string step in new[] { "FixedUpdate", "Update" })
 				foreach (MonoBehaviour b in live)
-					if (b.started && b.isActiveAndEnabled && !b.destroyed) b.Call(step);
+					if (b.started && b.isActiveAndEnabled && !b.destroyed) Run(() => b.Call(step));
 			foreach (var c in coroutines.Where(c => c.at <= Time.time).ToList())
 			{
 				coroutines.Remove(c);
-				if (c.owner) Resume(c.owner, c.routine);
+				if (c.owner) Run(() => Resume(c.owner, c.routine));
 			}
 			foreach (Object o in destroyQueue.ToList()) Kill(o);
 			destroyQueue.Clear();
@@ -78,6 +78,13 @@ namespace UnityEngine
 				pendingScene = null;
 				Load(scene);
 			}
+		}
+
+		// A script's exception is printed and the frame goes on with the next script, as Unity's player loop does.
+		static void Run(Action script)
+		{
+			try { script(); }
+			catch (Exception e) { Debug.Log(e); }
 		}
 
 		public static void Press(KeyCode key) { Input.held.Add(key); Input.down.Add(key); }

@@ -51,6 +51,17 @@ public class RuleTests : Play {
 		Assert.False (Shown ("BotonNext"));
 	}
 
+	// The protester made on the frame before the goal first updates once the race has Ended, with no exit.
+	[Fact]
+	public void AScriptsExceptionLeavesTheRestOfTheFrameRunning () {
+		Load ("Escenario0");
+		Frames (10, 1f);
+		Enter (player.transform, "Finish");
+		Frames (1);
+		Assert.Equal (GameControll.GameState.Ended, game.estado);
+		Assert.Equal ("Test Succeded! ", Text ("Message"));
+	}
+
 	[Fact]
 	public void RecordsAreKeptUnlessBeaten () {
 		PlayerPrefs.SetInt ("High Score1", 1);
