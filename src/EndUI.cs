@@ -55,8 +55,7 @@ public class EndUI : MonoBehaviour {
 						int _scoreRiot = _gameControll.scoreRiot;
 						bool nextLevel = false;
 
-						// With dispersed 3, KO 2 and assaults 6, 6 > 5 gives this message. When
-						// none of the branches match, misionText keeps its previous value.
+						// With dispersed 3, KO 2 and assaults 6, 6 > 5 gives this message.
 						if (_scoreRiot > (_scoreP + _koRiot)) {
 				
 								misionText = "Uncontrolled disturbances!";
@@ -71,7 +70,7 @@ public class EndUI : MonoBehaviour {
 								// branch is about too many knockouts.
 								misionText = "Bad Police Action!";
 
-						} else if ((_scoreP + _koRiot) > _scoreRiot) {
+						} else if ((_scoreP + _koRiot) >= _scoreRiot) {
 				
 								misionText = "Dissolved Manifestation!";
 								// Unlocks level 2 in stored progress, the same key

@@ -166,17 +166,15 @@ public class GameControll : MonoBehaviour {
 						}
 						
 
-						// GetComponent<Camera>() is not null-checked here, so a MainCamera-tagged
-						// object whose camera is only on a child throws in this loop.
 						for (int j=0; j<cameras.Length; j++) {
 				
-								if (cameras [j].GetComponent<Camera> ().transform.name == "MainCamera") {
+								if (_cameras [j].transform.name == "MainCamera") {
 					
 					  					_mainCamInd = j;
 					
 										
 								}
-								if (cameras [j].GetComponent<Camera> ().transform.name == _fpcam) {
+								if (_cameras [j].transform.name == _fpcam) {
 								
 					 					_fpcamInd = j;
 								} 
@@ -920,7 +918,7 @@ public class GameControll : MonoBehaviour {
 				
 				if(niveles[i]==_nivel){ 
 					
-											string _nextLevel = EvaluarNextLevel(i);
+											string _nextLevel = EvaluarNextLevel(int.Parse(_nivel.name.Replace("Escenario", "")));
 											nivelAct=_nextLevel;
 											
 											// Flags the reload as a level advance so Start skips

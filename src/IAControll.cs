@@ -232,13 +232,13 @@ public class IAControll : MonoBehaviour
                 agent.speed = speed*h;
             }
 
-            if (estado == EnemyState.Retirada)
+            if (estado == EnemyState.Retirada && _exit)
             {
                 agent.Resume();
                 // The destination is flattened to y = 0.
                 agent.SetDestination(new Vector3(_exit.transform.position.x,0, _exit.transform.position.z));
             }
-            distanceToExit = (this.transform.position - _exit.transform.position).magnitude;
+            if (_exit) distanceToExit = (this.transform.position - _exit.transform.position).magnitude;
             // distanceToStay is refreshed only when there is no finish target.
             if (_target)
             {
@@ -359,9 +359,8 @@ public class IAControll : MonoBehaviour
     void MoveCloserPartner()
     {
         Transform cp = CloserPartner();
-        // The partner's world position is divided by distPartner, which pulls it toward the world
-        // origin. For example, a partner at (9,0,6) with distPartner 3 gives (3,0,2).
-        agent.SetDestination((cp.position)/distPartner);
+        // Heads for the point distPartner short of the partner, on this agent's side.
+        if (cp) agent.SetDestination(cp.position + (this.transform.position - cp.position).normalized * distPartner);
     }
 
     void AvoidEnemy()
@@ -369,9 +368,9 @@ public class IAControll : MonoBehaviour
         Transform ce;
         Transform cp = CloserPartner();
         ce = CloseEnemy();
-        // The vector to the enemy is reversed, scaled by distEnemyper and used as an absolute
+        // The vector to the enemy is reversed, scaled by distEnemyper and added to the own
         // position. Agent at (0,0,0), enemy at (1,0,2) and distEnemyper 2 give (-2,0,-4).
-        agent.SetDestination((ce.position-this.transform.position)*distEnemyper*-1);
+        agent.SetDestination(this.transform.position + (ce.position-this.transform.position)*distEnemyper*-1);
     }
 
     void RodearEnemy()
@@ -381,13 +380,14 @@ public class IAControll : MonoBehaviour
     }
 
     /// <summary>
-    /// Own position minus every live band member, divided by distPartner. For self (6,0,0) with
-    /// members (1,0,0) and (2,0,0), the result is (3,0,0)/3 = (1,0,0). With one member or none,
-    /// only the own position is divided.
+    /// Average of the own position and every live band member. For self (6,0,0) with members
+    /// (1,0,0) and (2,0,0), the result is (9,0,0)/3 = (3,0,0). With one member or none, it is the
+    /// own position.
     /// </summary>
     Vector3 MeetingPoint()
     {
         Vector3 res = this.transform.position;
+        int n = 1;
 
         if (band.Count>1)
         {
@@ -396,11 +396,12 @@ public class IAControll : MonoBehaviour
                 // Destroyed members compare false here and are skipped.
                 if (band[i])
                 {
-                    res -= band[i].position;
+                    res += band[i].position;
+                    n++;
                 }
             }
         }
-        return (res)/distPartner;
+        return (res)/n;
     }
 
     /// <summary>
@@ -549,14 +550,17 @@ public class IAControll : MonoBehaviour
     }
     
     /// <summary>
-    /// True when this agent is closer to its target than the nearest police is to that target. It
-    /// needs a live Player-tagged object and a set _target.
+    /// True when this agent is closer to its target than the nearest police is to that target, or
+    /// when no police is within 1000 units. It needs a set _target.
     /// </summary>
     public bool EvalOportunidad()
     {
         
         bool opp = false;
-        float distTarget = (CloseEnemy().position - _target.transform.position).magnitude;
+        Transform ce = CloseEnemy();
+        // With no police within 1000 units, none is nearer the target.
+        if (!ce) return true;
+        float distTarget = (ce.position - _target.transform.position).magnitude;
         if (distanceToTarget < distTarget)
         {
             opp = true;
@@ -662,13 +666,13 @@ public class IAControll : MonoBehaviour
 
     
     /// <summary>
-    /// Branches on _otherTag as cached by the latest OnTriggerEnter, not on this collider's own
-    /// tag.
+    /// Branches on the tag of the collider it is called for.
     /// </summary>
     private void OnTriggerStay(Collider other)
     {
         if (!dead)
         {
+            _otherTag = other.GetComponent<Transform>().tag;
             if (other.transform.name != _nameThis)
             {
                 if (_otherTag == tagEnemy)

@@ -7,7 +7,7 @@ public class Mover : MonoBehaviour {
 	void FixedUpdate () {
 		// Moves in local space, while the bounds below test world y, so a rotated object may not
 		// turn at these limits.
-		gameObject.transform.Translate(MovingDirection * Time.smoothDeltaTime*speed);
+		gameObject.transform.Translate(MovingDirection * Time.deltaTime*speed);
 		
 		// check if the platform is going out of contraints, Reverse the direction
 		if (gameObject.transform.position.y > 3f)

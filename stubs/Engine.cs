@@ -117,7 +117,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float time, deltaTime, timeScale = 1;
-		public static float smoothDeltaTime { get { return deltaTime; } }
 	}
 
 	public enum KeyCode { Return, Escape, Space, Tab, Mouse0, Mouse1 }

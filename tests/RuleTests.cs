@@ -53,7 +53,7 @@ public class RuleTests : Play {
 
 	// The protester made on the frame before the goal first updates once the race has Ended, with no exit.
 	[Fact]
-	public void AScriptsExceptionLeavesTheRestOfTheFrameRunning () {
+	public void ARaceEndsOnTheFrameAfterAProtesterIsMade () {
 		Load ("Escenario0");
 		Frames (10, 1f);
 		Enter (player.transform, "Finish");
@@ -76,11 +76,27 @@ public class RuleTests : Play {
 		Assert.Equal ((1, 1), (PlayerPrefs.GetInt ("High Score2"), game.recordTimeM));
 	}
 
+	// The levels are found in another order than their numbers.
 	[Fact]
 	public void TheNextLevelFollowsAndTheLastMapsToItself () {
-		Load ();
+		GameObject first = GameObject.Find ("Escenario0");
+		GameObject.Find ("Escenario1").name = "Escenario0";
+		first.name = "Escenario1";
+		PlayerPrefs.SetString ("Nivel", "Escenario0");
+		Frames (1);
 		Assert.Equal ("Escenario2", game.EvaluarNextLevel (1));
 		Assert.Equal ("Escenario2", game.EvaluarNextLevel (2));
+		game.NextLevel ();
+		Assert.Equal ("Escenario1", PlayerPrefs.GetString ("Nivel"));
+	}
+
+	// A MainCamera-tagged rig may hold its camera on a child.
+	[Fact]
+	public void ALevelStartsWithACameraOnAChildOfAMainCameraRig () {
+		new GameObject ("Lente").AddComponent<Camera> ().transform.parent = new GameObject ("Rig") { tag = "MainCamera" }.transform;
+		PlayerPrefs.SetString ("Nivel", "Escenario0");
+		Frames (1);
+		Assert.Equal ((GameControll.GameState.Running, "Escenario0"), (game.estado, game.nivelAct));
 	}
 
 	[Fact]
@@ -116,13 +132,32 @@ public class RuleTests : Play {
 		player.transform.position = m[0].transform.position + new Vector3 (0, 0, 1);
 		Enter (m[0], "Player");
 		Frames (1);
-		Assert.Equal ((State.Evitando, new Vector3 (0, 0, -2)), (m[0].estado, m[0].agent.destination));
+		Assert.Equal ((State.Evitando, m[0].transform.position + new Vector3 (0, 0, -2)), (m[0].estado, m[0].agent.destination));
 		m[0].closePartner = true;
 		Frames (1);
-		Assert.Equal ((State.Covertura, m[1].transform.position / 3), (m[0].estado, m[0].agent.destination));
+		Assert.Equal ((State.Covertura, m[1].transform.position + new Vector3 (-3, 0, 0)), (m[0].estado, m[0].agent.destination));
+		Enter (m[0], "Player", "OnTriggerExit");
+		Enter (m[0], "Finish", "OnTriggerStay");
+		Assert.False (m[0].closeEnemy);
 		Enter (m[1], "Stay");
 		Assert.Equal (State.Esperando, m[1].estado);
 		m[2].gameObject.SendMessage ("OnParticleCollision");
 		Assert.Equal ((State.Retirada, true), (m[2].estado, m[2]._onAvoid));
+	}
+
+	// A band meets at its middle, and attacks once no police is within reach.
+	[Fact]
+	public void AGroupMeetsAtItsMiddleAndAttacksWithNoPoliceNear () {
+		Load ("Escenario1");
+		IAControll[] m = protesters;
+		m[0].onGroup = true;
+		m[0].band.AddRange (new[] { m[1].transform, m[2].transform });
+		player.transform.position = GameObject.Find ("Finish").transform.position;
+		Frames (1);
+		Vector3 middle = (m[0].transform.position + m[1].transform.position + m[2].transform.position) / 3;
+		Assert.Equal ((State.Covertura, middle), (m[0].estado, m[0].agent.destination));
+		player.transform.position = new Vector3 (5000, 0, 0);
+		Frames (1);
+		Assert.Equal (State.Asalto, m[0].estado);
 	}
 }
