@@ -105,22 +105,22 @@ public class IAControll : MonoBehaviour
     GameObject ElegirStay()
     {
         float dist = 1000;
-        float temp;
-        int temp2=0;
+        float distAct;
+        int nearest=0;
         if (_game.estado!=GameControll.GameState.Start)
         {
             for (int i = 0; i < stayRiot.Length; i++)
             {
-                temp = (this.transform.position - stayRiot[i].transform.position).magnitude;
-                if (temp < dist)
+                distAct = (this.transform.position - stayRiot[i].transform.position).magnitude;
+                if (distAct < dist)
                 {
-                    temp2 = i;
-                    dist = temp;
+                    nearest = i;
+                    dist = distAct;
                 }
             }
             
         }
-        return stayRiot[temp2];
+        return stayRiot[nearest];
     }
 
     /// <summary>
@@ -130,18 +130,18 @@ public class IAControll : MonoBehaviour
     GameObject ElegirTarget()
     {
         float dist = 1000;
-        float temp;
-        int temp2=0;
+        float distAct;
+        int nearest=0;
         for (int i = 0; i < target.Length; i++)
         {
-            temp = (this.transform.position - target[i].transform.position).magnitude;
-            if (temp<dist)
+            distAct = (this.transform.position - target[i].transform.position).magnitude;
+            if (distAct<dist)
             {
-                temp2 = i;
-                dist = temp;
+                nearest = i;
+                dist = distAct;
             }
         }
-        return target[temp2];
+        return target[nearest];
     }
 
     /// <summary>
@@ -150,19 +150,19 @@ public class IAControll : MonoBehaviour
     GameObject ElegirExit()
     {
         float dist = 1000;
-        float temp;
-        int temp2=0;
+        float distAct;
+        int nearest=0;
         for (int i=0; i<exit.Length; i++)
         {
-            temp = (this.transform.position - exit[i].transform.position).magnitude;
+            distAct = (this.transform.position - exit[i].transform.position).magnitude;
 
-            if (temp<dist)
+            if (distAct<dist)
             {
-                dist = temp;
-                temp2 = i;
+                dist = distAct;
+                nearest = i;
             }
         }
-        return exit[temp2];
+        return exit[nearest];
     }
     
     void Update()
@@ -313,18 +313,18 @@ public class IAControll : MonoBehaviour
     public Transform CloseEnemy()
     {
         Transform ce=null;
-        GameObject[] _player;
+        GameObject[] _players;
         float distance = 1000;
-        _player = GameObject.FindGameObjectsWithTag(tagPlayer);
+        _players = GameObject.FindGameObjectsWithTag(tagPlayer);
 
-        foreach (var partner in _player)
+        foreach (var enemy in _players)
         {
-            if (partner.name != this.transform.name)
+            if (enemy.name != this.transform.name)
             {
-                if ((partner.transform.position - this.transform.position).magnitude < distance)
+                if ((enemy.transform.position - this.transform.position).magnitude < distance)
                 {
-                    distance = (partner.transform.position - this.transform.position).magnitude;
-                    ce = partner.transform;
+                    distance = (enemy.transform.position - this.transform.position).magnitude;
+                    ce = enemy.transform;
                 }
             }
         }
