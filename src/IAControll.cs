@@ -92,9 +92,9 @@ public class IAControll : MonoBehaviour
 
         // These are cached once. Update copies them into the public arrays only while objects with
         // those tags still exist in the scene.
-        _objectExit = GameObject.FindGameObjectsWithTag("Exit");
-        _objectFinish = GameObject.FindGameObjectsWithTag("Finish");
-        _objectStay = GameObject.FindGameObjectsWithTag("Stay");
+        _objectExit = GameObject.FindGameObjectsWithTag(tagExit);
+        _objectFinish = GameObject.FindGameObjectsWithTag(tagFinish);
+        _objectStay = GameObject.FindGameObjectsWithTag(tagStay);
 
     }
 
