@@ -29,7 +29,6 @@ public class FollowCam : MonoBehaviour {
 	void FollowPlayer(GameObject _player){
 
 		transform.position = new Vector3(_player.transform.position.x,transform.position.y,_player.transform.position.z - 3);
-		transform.position = new Vector3(_player.transform.position.x,transform.position.y,_player.transform.position.z - 3);
 
 
 		transform.LookAt (_player.transform);
