@@ -53,7 +53,6 @@ public class EndUI : MonoBehaviour {
 						int _scoreP = _gameControll.scorePlayer;
 						int _koRiot = _gameControll.konumRiot;
 						int _scoreRiot = _gameControll.scoreRiot;
-						bool nextLevel = false;
 
 						// With dispersed 3, KO 2 and assaults 6, 6 > 5 gives this message.
 						if (_scoreRiot > (_scoreP + _koRiot)) {
@@ -82,7 +81,7 @@ public class EndUI : MonoBehaviour {
 
 						transform.Find ("Message").GetComponent<Text> ().text = misionText;
 
-						Transform _Score = transform.Find ("Riot").gameObject.GetComponent<Transform> ();
+						Transform _Score = transform.Find ("Riot");
 				
 						_Score.transform.Find ("Repelidos").GetComponent<Text> ().text = "Citizens dissolved  ............ " + _gameControll.scorePlayer;
 						_Score.transform.Find ("KO").GetComponent<Text> ().text = "Citizens KO ........................... " + _gameControll.konumRiot;
@@ -122,7 +121,7 @@ public class EndUI : MonoBehaviour {
 			
 						transform.Find ("Message").GetComponent<Text> ().text = misionText;
 
-						Transform _Race = transform.Find ("Race").gameObject.GetComponent<Transform> ();
+						Transform _Race = transform.Find ("Race");
 
 						_Race.transform.Find ("TiempoAct").GetComponent<Text> ().text = "End Time ................................... " + endTime;
 						_Race.transform.Find ("Citizens").GetComponent<Text> ().text = "Dissolved citizens ................ " + _gameControll.konumRiot;
@@ -153,7 +152,7 @@ public class EndUI : MonoBehaviour {
 
 					transform.Find ("Message").GetComponent<Text> ().text = misionText;
 			
-					Transform _Mision = transform.Find ("Mision").gameObject.GetComponent<Transform> ();
+					Transform _Mision = transform.Find ("Mision");
 			
 					_Mision.transform.Find ("Repelidos").GetComponent<Text> ().text = "Citizens dissolved  ........................ " + _gameControll.scorePlayer;
 					_Mision.transform.Find ("KO").GetComponent<Text> ().text = "Citizens KO ..................................... " + _gameControll.konumRiot;

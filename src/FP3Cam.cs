@@ -41,8 +41,6 @@ public class FP3Cam : MonoBehaviour {
 						player. rotation = Quaternion.Slerp(player.transform.localRotation,rotTarget,Time.deltaTime*speedSmoothCam);
 				}
 			
-		RaycastHit _hit;
-
 		}
 
 

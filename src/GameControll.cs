@@ -717,8 +717,7 @@ public class GameControll : MonoBehaviour {
 										
 										} else {
 
-											string _myRank="F";
-											finalRank=_myRank;
+											finalRank="F";
 										}
 
 										EvaluarRecordTime();
@@ -912,14 +911,12 @@ public class GameControll : MonoBehaviour {
 		public void NextLevel(){
 
 			GameObject _nivel = GameObject.FindGameObjectWithTag("Nivel");
-			int num=0;
 
 			for(int i=0;i<niveles.Length;i++){
 				
 				if(niveles[i]==_nivel){ 
 					
-											string _nextLevel = EvaluarNextLevel(int.Parse(_nivel.name.Replace("Escenario", "")));
-											nivelAct=_nextLevel;
+											nivelAct=EvaluarNextLevel(int.Parse(_nivel.name.Replace("Escenario", "")));
 											
 											// Flags the reload as a level advance so Start skips
 											// the menu. Nivel selects which level gets activated.

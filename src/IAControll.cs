@@ -365,9 +365,7 @@ public class IAControll : MonoBehaviour
 
     void AvoidEnemy()
     {
-        Transform ce;
-        Transform cp = CloserPartner();
-        ce = CloseEnemy();
+        Transform ce = CloseEnemy();
         // The vector to the enemy is reversed, scaled by distEnemyper and added to the own
         // position. Agent at (0,0,0), enemy at (1,0,2) and distEnemyper 2 give (-2,0,-4).
         agent.SetDestination(this.transform.position + (ce.position-this.transform.position)*distEnemyper*-1);
@@ -575,8 +573,6 @@ public class IAControll : MonoBehaviour
     /// </summary>
     void ColorVida()
     {
-        GameControll _game = GameObject.FindGameObjectWithTag("GameController").GetComponent<GameControll>();
-        Rigidbody _rigid = this.transform.GetComponent<Rigidbody>();
         if (actHealth == maxHealth)
         {
             this.transform.GetComponent<MeshRenderer>().material.color = Color.green;
@@ -611,8 +607,8 @@ public class IAControll : MonoBehaviour
                     Destroy(c);
                 }
             }
-            _rigid.velocity = Vector3.zero;
-            _rigid.angularVelocity = Vector3.zero;
+            rigid.velocity = Vector3.zero;
+            rigid.angularVelocity = Vector3.zero;
         }
     }
 

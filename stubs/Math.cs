@@ -1,4 +1,4 @@
-// Stands in for the Unity engine: Vector3, Quaternion, Ray, Rect, RaycastHit and Color, with the arithmetic
+// Stands in for the Unity engine: Vector3, Quaternion, Ray, Rect and Color, with the arithmetic
 // the game's scripts use (y up, z forward), written from those calls. Not Unity's code.
 using System;
 
@@ -84,10 +84,6 @@ namespace UnityEngine
 		public float x, y, width, height;
 
 		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
-	}
-
-	public struct RaycastHit
-	{
 	}
 
 	public struct Color
