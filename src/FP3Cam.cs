@@ -30,11 +30,11 @@ public class FP3Cam : MonoBehaviour {
 		
 				if (player.GetComponent<PlayerControl> ()._camFP) {
 
-						Ray _floor = Camera.main.ScreenPointToRay (Input.mousePosition);
+						Ray _mouseRay = Camera.main.ScreenPointToRay (Input.mousePosition);
 						
 						// Aims at a point 50 units along the mouse ray, so the turn follows the
 						// cursor direction and not a floor hit.
-						rotTarget =Quaternion.LookRotation(_floor.GetPoint(50f)-player.position);
+						rotTarget =Quaternion.LookRotation(_mouseRay.GetPoint(50f)-player.position);
 						// Slerp by deltaTime times speed moves only part of the way each step,
 						// which eases the turn. The default speed of 5 covers about 10% per 0.02s
 						// step.

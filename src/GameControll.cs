@@ -481,11 +481,11 @@ public class GameControll : MonoBehaviour {
 				void EvaluarEnemigosMuertos(){
 		
 		
-		GameObject[] _justiceGuys = GameObject.FindGameObjectsWithTag ("Enemy");
+		GameObject[] _manifestantes = GameObject.FindGameObjectsWithTag ("Enemy");
 		
 		int _numRiot=0;
 		
-		foreach (GameObject guy in _justiceGuys) {
+		foreach (GameObject guy in _manifestantes) {
 			
 			if (!guy.GetComponent<IAControll> ().dead && !guy.GetComponent<IAControll> ().scaped && !guy.GetComponent<IAControll> ().goal) {
 				
