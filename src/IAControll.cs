@@ -99,7 +99,7 @@ public class IAControll : MonoBehaviour
     }
 
     /// <summary>
-    /// The caller checks stayRiot.Length &gt; 0 first. During PreRunning, or when nothing is within
+    /// The caller checks stayRiot.Length &gt; 0 first. In the Start state, or when nothing is within
     /// 1000 units, index 0 is returned.
     /// </summary>
     GameObject ElegirStay()

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Title and mission menu shown during PreRunning.
+/// Title and mission menu shown in the Start state.
 /// </summary>
 public class MainUI : MonoBehaviour
 {
